@@ -189,9 +189,7 @@ public class InGame : MonoBehaviour
 		
 		// Fractional part of the elapsed seconds, for example 65.432 gives 0.432.
 		miliseconds = num-Mathf.Floor(num);
-		// Rounds rather than floors, so 59.6 shows as 60, which the check below turns into the
-		// next minute.
-		seconds = Mathf.Round(num) - minutos*60;
+		seconds = Mathf.Floor(num) - minutos*60;
 		// Minutes only ever grow here, and by at most one per call; this relies on being called
 		// every frame while Timer rises.
 		if(seconds > 59){

@@ -211,7 +211,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Round(float f) { return (float)Math.Round(f); }
 	}
 
 	public static class Time
