@@ -219,8 +219,9 @@ public class RacerPosition : MonoBehaviour
 					if(!iscomputer)
 					{
 						gameObject.SendMessage("isWrongFalse");
-						//si el errorSentido esta per la mateixa etapa on t'has equivocat surts
-						if(isWrongDirection && id == idWrongEtapa)
+						// Any forward waypoint ends the wrong way: the one where it began is then the last
+						// one passed, which the id != lastpointid check above skips.
+						if(isWrongDirection)
 						{		
 							isWrongDirection = false;
 						}
