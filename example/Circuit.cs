@@ -81,6 +81,19 @@ public class Circuit
 		return sprite;
 	}
 
+	/// <summary>The name of the sprite that a HUD object shows, or "(hidden)".</summary>
+	public static string Shown(string name)
+	{
+		tk2dSprite sprite = GameObject.Find(name).GetComponent<tk2dSprite>();
+		return sprite.renderer && !sprite.renderer.enabled ? "(hidden)" : sprite.spriteNames[sprite.spriteId];
+	}
+
+	/// <summary>The text that a HUD text mesh shows.</summary>
+	public static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<tk2dTextMesh>().text;
+	}
+
 	/// <summary>The point that lies the given number of waypoints past the first one.</summary>
 	Vector3 At(float along)
 	{

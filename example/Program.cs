@@ -19,12 +19,6 @@ public static class Program
 		Console.WriteLine(time.ToString("0.00").PadLeft(6) + " s  " + what + ": " + value);
 	}
 
-	static string SpriteName(string name)
-	{
-		tk2dSprite sprite = GameObject.Find(name).GetComponent<tk2dSprite>();
-		return sprite.renderer && !sprite.renderer.enabled ? "(hidden)" : sprite.spriteNames[sprite.spriteId];
-	}
-
 	static void Main()
 	{
 		new GameObject("Start").AddComponent<StartConfig>();
@@ -42,10 +36,10 @@ public static class Program
 			bool ctrl = time > 8 && time <= 8.02f;
 			circuit.Step(0.02f, ctrl ? new[] { KeyCode.LeftControl } : new KeyCode[0]);
 			time += 0.02f;
-			Show("Countdown", SpriteName("Cuentatras"));
-			Show("Position", SpriteName("PositionSprite"));
+			Show("Countdown", Circuit.Shown("Cuentatras"));
+			Show("Position", Circuit.Shown("PositionSprite"));
 			Show("Laps", circuit.cars[0].laps + " (lap " + circuit.game.voltes + ")");
-			if (circuit.game.isPlaying) Show("Time", GameObject.Find("TextMin").GetComponent<tk2dTextMesh>().text + "' " + GameObject.Find("TextSec").GetComponent<tk2dTextMesh>().text + "''");
+			if (circuit.game.isPlaying) Show("Time", Circuit.Text("TextMin") + "' " + Circuit.Text("TextSec") + "''");
 			if (ctrl) Show("Camera distance", circuit.game.camScript.distance.ToString());
 		}
 		Show("Result", result.text);

@@ -37,17 +37,6 @@ public class RaceTests
 		Run(0.4f);
 	}
 
-	static string Shown(string name)
-	{
-		tk2dSprite sprite = GameObject.Find(name).GetComponent<tk2dSprite>();
-		return sprite.spriteNames[sprite.spriteId];
-	}
-
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<tk2dTextMesh>().text;
-	}
-
 	static bool Held(RacerPosition car)
 	{
 		return car.iscomputer ? !car.aiDriveControl.active && car.aiMotorMapping.brakeInput == 1 : !car.carControl.readUserInput;
@@ -59,7 +48,7 @@ public class RaceTests
 		foreach (string number in new[] { "3_cuenta", "2_cuenta", "1_cuenta", "Go" })
 		{
 			Run(1);
-			Assert.Equal(number, Shown("Cuentatras"));
+			Assert.Equal(number, Circuit.Shown("Cuentatras"));
 			Assert.All(c.cars, car => Assert.True(Held(car)));
 			Assert.Equal(0f, c.game.Timer);
 			Assert.False(c.game.camScript.enabled);
@@ -77,9 +66,9 @@ public class RaceTests
 		foreach (float at in new[] { 0.6f, 59.6f, 65.4f })
 		{
 			while (c.game.Timer < at - 0.01f) c.Step(0.02f);
-			Assert.Equal(at < 60 ? "00" : "01", Text("TextMin"));
-			Assert.Equal(((int)at % 60).ToString("00"), Text("TextSec"));
-			Assert.InRange(int.Parse(Text("TextMil")), (int)(at % 1 * 1000) - 2, (int)(at % 1 * 1000) + 2);
+			Assert.Equal(at < 60 ? "00" : "01", Circuit.Text("TextMin"));
+			Assert.Equal(((int)at % 60).ToString("00"), Circuit.Text("TextSec"));
+			Assert.InRange(int.Parse(Circuit.Text("TextMil")), (int)(at % 1 * 1000) - 2, (int)(at % 1 * 1000) + 2);
 		}
 	}
 
@@ -90,13 +79,13 @@ public class RaceTests
 		Drive(0, 0, 1, 2);
 		Drive(1, 0, 1);
 		Run(0.4f);
-		Assert.Equal("1", Shown("PositionSprite"));
+		Assert.Equal("1", Circuit.Shown("PositionSprite"));
 		Drive(1, 2, 3);
 		Run(0.4f);
-		Assert.Equal("2", Shown("PositionSprite"));
+		Assert.Equal("2", Circuit.Shown("PositionSprite"));
 		Lap(2);
 		Run(0.4f);
-		Assert.Equal("3", Shown("PositionSprite"));
+		Assert.Equal("3", Circuit.Shown("PositionSprite"));
 	}
 
 	[Fact]
@@ -155,7 +144,7 @@ public class RaceTests
 		Assert.Equal(timer, c.game.Timer);
 		Assert.Null(result.text);
 		Run(0.2f);
-		Assert.Equal(place + "º  " + Text("TextMin") + "' " + Text("TextSec") + "'' " + Text("TextMil"), result.text);
+		Assert.Equal(place + "º  " + Circuit.Text("TextMin") + "' " + Circuit.Text("TextSec") + "'' " + Circuit.Text("TextMil"), result.text);
 	}
 
 	// Each step is a place to put the hero in, a lap, or a message that a trigger zone sends the GameManager.
