@@ -218,9 +218,9 @@ public class InGame : MonoBehaviour
 		else{mil = "000";}
 		TimeTotal = min+"' "+sec+"'' "+mil;
 		
-		tfTimeMil.text = mil.ToString();
-		tfTimeSec.text = sec.ToString();
-		tfTimeMin.text = min.ToString();
+		tfTimeMil.text = mil;
+		tfTimeSec.text = sec;
+		tfTimeMin.text = min;
 
 		tfTimeMil.Commit();
 		tfTimeSec.Commit();
@@ -269,9 +269,8 @@ public class InGame : MonoBehaviour
 		}
 		
 		heroPosition = pos;
-		string SpriString = heroPosition.ToString();
 		// The position sprites must be named by number, "1" up to the number of racers.
-		tfPos.spriteId = tfPos.GetSpriteIdByName(SpriString);
+		tfPos.spriteId = tfPos.GetSpriteIdByName(heroPosition.ToString());
 		
 		StartCoroutine("CheckPosition");
 	}
@@ -303,8 +302,7 @@ public class InGame : MonoBehaviour
 	//------------METODES RETOS--
 
 	void logroConstante(){
-		int posActual = heroPosition;
-		if(posActual == 1){
+		if(heroPosition == 1){
 
 			// Unlocks on the third completed lap at which the hero is in first place.
 			if(retoConstant == 2){
@@ -321,10 +319,9 @@ public class InGame : MonoBehaviour
 	}
 
 	void logroPianos(){
-		int posActual = heroPosition;
-		if(posicioInici > posActual){
+		if(posicioInici > heroPosition){
 			MiniJuegos.Stat("unlock_sin_espacio",1);
-			Debug.Log("RETO logroPianos LOGRADO "+posActual);
+			Debug.Log("RETO logroPianos LOGRADO "+heroPosition);
 		}
 	}
 
