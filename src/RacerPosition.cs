@@ -66,7 +66,7 @@ public class RacerPosition : MonoBehaviour
 
 	private int count;
 
-	private AIDriverMotor aIDriverMotor;
+	private AIDriverMotor aiDriverMotor;
 
 	private float lapPercentThis;
 
@@ -92,7 +92,7 @@ public class RacerPosition : MonoBehaviour
 
 		driverAnim = GetComponent<DriverAnim>();
 
-		aIDriverMotor = GetComponent<AIDriverMotor>();
+		aiDriverMotor = GetComponent<AIDriverMotor>();
 
 		// Only AI cars have an AIDriverController; a car without one is treated as the player's.
 		if (aiDriveControl) {
@@ -119,19 +119,19 @@ public class RacerPosition : MonoBehaviour
 
 		if(isInit){
 			//variables calculo de percent
-			float idWay1 = Vector3.Distance(transform.position,racePath.transform.FindChild(id+"").transform.position);
+			float distanceToId = Vector3.Distance(transform.position,racePath.transform.FindChild(id+"").transform.position);
 			//proxima,anterior celda
 			int idNext = id+1;
 			// Wraps after the last waypoint, for example with 20 waypoints the next after 20 is 1.
 			if(idNext>racePathCount) idNext = 1;
-			float idWay2 = Vector3.Distance(transform.position,racePath.transform.FindChild(idNext+"").transform.position);
+			float distanceToNext = Vector3.Distance(transform.position,racePath.transform.FindChild(idNext+"").transform.position);
 			
-			lapPercent = ((float)id / (float)racePathCount); 
+			lapPercent = ((float)id / racePathCount); 
 
-			lapPercentThis = ((float)id / (float)racePathCount);
+			lapPercentThis = ((float)id / racePathCount);
 
 			// The share of the way from the current waypoint towards the next, between 0 and 1.
-			float currentLapPercent = (idWay1)/(idWay1+idWay2);
+			float currentLapPercent = distanceToId/(distanceToId+distanceToNext);
 			// With id 5 of 20 and halfway to the next, this gives 0.25 + 0.5/20 = 0.275, plus
 			// penalizacion.
 			totalPercent = lapPercent+( currentLapPercent / racePathCount+penalizacion); 
